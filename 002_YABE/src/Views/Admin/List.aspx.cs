@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using YABE.Models;
+
+namespace YABE.Views.Admin
+{
+    public partial class List : System.Web.Mvc.ViewPage
+    {
+    }
+}
