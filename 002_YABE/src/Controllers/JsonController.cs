@@ -5,7 +5,6 @@ using System.Web.Mvc;
 using System.Web.Security;
 using System.Web.Profile;
 using YABE.Models;
-using YABE.Modules.Helpers.Cache;
 using YABE.Modules.Helpers;
 
 namespace YABE.Controllers

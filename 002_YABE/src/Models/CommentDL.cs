@@ -49,7 +49,9 @@ namespace YABE.Models
             {
 
                 // Throws if the post is not in the database, before any change is tracked.
-                var dbpost = datacontext.Posts.Where(p => p == post).SingleOrDefault();
+                // Only the key is read: a loaded copy of the post would hold its key, and Attach
+                // below would then throw DuplicateKeyException.
+                var dbpost = datacontext.Posts.Where(p => p == post).Select(p => (int?)p.PostID).SingleOrDefault();
                 if (null == dbpost)
                 {
                     throw new Exception("This post does not exist");
@@ -87,8 +89,8 @@ namespace YABE.Models
 
 
                 // Throws if the comment is not stored. Approve and unapprove both go through here
-                // and differ only in the flag written.
-                var dbcomment = datacontext.Comments.Where(c => c == comment).SingleOrDefault();
+                // and differ only in the flag written. Only the key is read, as in AddCommentToPost.
+                var dbcomment = datacontext.Comments.Where(c => c == comment).Select(c => (int?)c.CommentID).SingleOrDefault();
                 if (null == dbcomment)
                 {
                     throw new Exception("This comment does not exist");
@@ -120,7 +122,7 @@ namespace YABE.Models
             {
 
 
-                var dbcomment = datacontext.Comments.Where(c => c == comment).SingleOrDefault();
+                var dbcomment = datacontext.Comments.Where(c => c == comment).Select(c => (int?)c.CommentID).SingleOrDefault();
                 if (null == dbcomment)
                 {
                     throw new Exception("This comment does not exist");
@@ -160,7 +162,7 @@ namespace YABE.Models
 
             using (YabeDataContext datacontext = YabeDataManager.Instance.DataContext)
             {
-                List<Comment> comments = datacontext.Comments.Where(c => c.Email.Trim().ToLowerInvariant() == UserEmail.Trim().ToLowerInvariant()).ToList();
+                List<Comment> comments = datacontext.Comments.Where(c => c.Email.Trim().ToLower() == UserEmail.Trim().ToLower()).ToList();
                 return comments;
             }
         }

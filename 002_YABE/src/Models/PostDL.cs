@@ -314,6 +314,8 @@ namespace YABE.Models
         {
             using (YabeDataContext context = YabeDataManager.Instance.DataContext)
             {
+                // The stored PostTags must load for Clear below to remove them.
+                context.DeferredLoadingEnabled = true;
                 // SingleOrDefault returns null for an unknown id, and the next line then throws
                 // NullReferenceException; callers must pass an existing post.
                 Post p = context.Posts.SingleOrDefault(c => c.PostID == post.PostID);

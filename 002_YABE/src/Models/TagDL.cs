@@ -84,13 +84,15 @@ namespace YABE.Models
             // Population deviation (divided by n). For counts 2, 4 and 6: mean 4, sigma =
             // sqrt(8/3) ≈ 1.63.
             sigma = Math.Sqrt(sigma / tagCounts.Count);
+            // Equal counts give sigma 0; any sigma then puts every distance (0) in the middle band.
+            if (sigma == 0) sigma = 1;
 
             foreach (vwTagCount tag in tagCounts)
             {
                 vwTagCount tagCount = tag;
-                // For count 6 above: temp = 2 / 1.63 ≈ 1.22. This is at least 0.5σ (0.82) and
-                // below σ (1.63), so the size is 140.
-                double temp = ((tagCount.TagCount ?? 0.0) - sum)/sigma;
+                // The distance from the mean is compared with multiples of sigma. For count 6
+                // above: temp = 2. This is at least σ (1.63) and below 2σ (3.27), so the size is 160.
+                double temp = (tagCount.TagCount ?? 0.0) - sum;
                 /*-- find stdev intervals--*/
                 if (temp <= -2 * sigma)
                     tagCount.TagSize = 60;
