@@ -3,6 +3,7 @@ using System.Linq;
 using System.Web;
 using System.Web.Routing;
 using System.Collections.Generic;
+using System.Data.Linq;
 using System.Web.Mvc; 
 
 namespace YABE.Models
@@ -25,10 +26,13 @@ namespace YABE.Models
         /// </summary>
         public static List<MVCRoute> GetConfiguredRoutes()
         {
-            // ToList materializes the results before disposal, but each route's MVCRouteParams are
-            // read afterwards in SetAppRoutes.
+            // ToList materializes the results before disposal, and each route's MVCRouteParams,
+            // read afterwards in SetAppRoutes, are loaded with it.
             using (YabeDataContext context = YabeDataManager.Instance.DataContext)
             {
+                DataLoadOptions dlo = new DataLoadOptions();
+                dlo.LoadWith<MVCRoute>(r => r.MVCRouteParams);
+                context.LoadOptions = dlo;
                 // Only active routes are loaded, in ascending routeOrder, because routing matches
                 // the first route that fits.
                 var routes = (from b in context.MVCRoutes where b.routeIsActive == true orderby b.routeOrder select b).ToList();
