@@ -77,6 +77,8 @@ namespace YABE
 
         protected void Application_Start(object sender, EventArgs e)
         {
+            // The routes configured in the MVCRoute table come ahead of the built-in ones.
+            YABE.Models.Routing.SetAppRoutes();
             RegisterRoutes(RouteTable.Routes);
         }
     }

@@ -88,16 +88,12 @@ namespace YABE.Controllers
             List<Models.Json.Post> jsonPosts = new List<Models.Json.Post>();
             foreach (Post p in posts)
             {
-                // Url uses month and day without padding. A post created on the 7th of March 2009
-                // gets SiteRoot/2009/3/7/ followed by the urlified title.
+                // Url is the post's own address, month and day in two digits as the routes
+                // require: a post created on the 7th of March 2009 gets SiteRoot/2009/03/07/
+                // followed by the urlified title.
                 jsonPosts.Add(new Models.Json.Post(p)
                                 {
-                                    Url = string.Format("{0}/{1}/{2}/{3}/{4}",
-                                        WebHelper.SiteRoot,
-                                        p.Created.Year,
-                                        p.Created.Month,
-                                        p.Created.Day,
-                                        WebHelper.UrlifyTitle(p.Title)),
+                                    Url = p.Url,
                                     EditUrl = string.Format("{0}/Posts/Edit/{1}", WebHelper.SiteRoot, p.PostID),
                                     DeleteUrl = string.Format("{0}/Json/Delete/{1}", WebHelper.SiteRoot, p.PostID)
                                 });  

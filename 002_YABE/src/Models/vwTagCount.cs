@@ -65,9 +65,9 @@ namespace YABE.Models
         public string Url {
             get
             {
-                // Tag is inserted as-is, not URL-encoded, so a tag with spaces, slashes or other
-                // reserved characters yields a malformed or different path.
-                return string.Format("{0}/tag/{1}", WebHelper.SiteRoot, this.Tag);
+                // Tag is escaped, so a tag with spaces, slashes or other reserved characters (such
+                // as "c#") still leads to its own page.
+                return string.Format("{0}/tag/{1}", WebHelper.SiteRoot, System.Uri.EscapeDataString(this.Tag));
             }
         }
     }
