@@ -9,6 +9,7 @@ using YABE.Models;
 
 namespace YABE.Controllers
 {
+    [HandleError]
     public class FeedsController : Controller
     {
         PostDL pd;

@@ -9,6 +9,7 @@ using YABE.Modules.Helpers;
 
 namespace YABE.Controllers
 {
+    [HandleError]
     public class JsonController : Controller
     {
         private IPostDL pd;
