@@ -81,13 +81,18 @@ namespace YABE.Controllers
         public ActionResult AddComment(int id, string author, string email, string url, string comments)
         {
             Post post = pd.GetPostById(id);
-            Comment comment = new Comment { Author = author, Email = email, Url = url, Comments = comments, ClientIP = Request.UserHostAddress, Created = DateTime.Now };
-            if (IsValid(comment.GetRuleViolations()))
+            DateTime now = DateTime.Now;
+            try
             {
-                pd.AddComment(id, author, email, url, comments, comment.Created, true, comment.ClientIP, comment.Created);
+                // The comment's rules run once, as the save validates it.
+                pd.AddComment(id, author, email, url, comments, now, true, Request.UserHostAddress, now);
                 return Redirect(post.Url);
             }
-            return View("Single", ThemeEngine.ViewMasterPage, post);
+            catch (BLValidationException e)
+            {
+                IsValid(e.issues);
+                return View("Single", ThemeEngine.ViewMasterPage, post);
+            }
         }
 
         [RequiresAuthentication]

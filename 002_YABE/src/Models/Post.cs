@@ -110,8 +110,8 @@ namespace YABE.Models
         /// </summary>
         private void OnValidate(ChangeAction action)
         {
-            List<RuleViolation> violations = GetRuleViolations();
-            if (action != ChangeAction.Delete && violations.Count > 0)
+            List<RuleViolation> violations = action != ChangeAction.Delete ? GetRuleViolations() : new List<RuleViolation>();
+            if (violations.Count > 0)
             {
                 throw new BLValidationException(violations);
             }
