@@ -101,7 +101,10 @@ namespace YABE.Controllers
             return View("Add", ThemeEngine.AdminMasterPage);
         }
 
-        [RequiresAuthentication, AcceptVerbs(HttpVerbs.Post)]
+        /// <summary>
+        /// A post's body is HTML written by the signed-in author, shown as it is.
+        /// </summary>
+        [RequiresAuthentication, AcceptVerbs(HttpVerbs.Post), ValidateInput(false)]
         public ActionResult Add(string title, string description, string body, string author, string tags)
         {
             Post post = new Post { Created = DateTime.Now, IsPublic = true, Syndicated = true, ShowOnFrontPage = true, AllowComments = true };
@@ -116,7 +119,7 @@ namespace YABE.Controllers
             return View("Add", ThemeEngine.AdminMasterPage, post);
         }
 
-        [RequiresAuthentication, AcceptVerbs(HttpVerbs.Post)]
+        [RequiresAuthentication, AcceptVerbs(HttpVerbs.Post), ValidateInput(false)]
         public ActionResult Edit(int id, string title, string description, string body, string author, string tags)
         {
             return Save(pd.GetPostById(id), title, description, body, author, tags, pd.UpdatePost);
