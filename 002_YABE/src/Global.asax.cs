@@ -65,13 +65,13 @@ namespace YABE
             routes.Add(new Route("{year}/{month}/{day}/{title}", new MvcRouteHandler())
             { Constraints = new RouteValueDictionary(new { year = @"\d{4}", month = @"0[1-9]|1[012]", day = @"0[1-9]|[12][0-9]|3[01]" }), Defaults = new RouteValueDictionary(new { controller = "Posts", action = "Single", year = "", month = "", day = "", title = "" }) });
 
+            routes.Add(new Route("Default.aspx", new MvcRouteHandler())
+            { Defaults = new RouteValueDictionary(new { controller = "Posts", action = "List" }) });
+
             // Matches every path, so all specific routes must be registered before it.
             routes.MapRoute("UnknownController",
                 "{*values}",
             new { controller = "Posts", action = "Index" });
-
-            routes.Add(new Route("Default.aspx", new MvcRouteHandler())
-            { Defaults = new RouteValueDictionary(new { controller = "Posts", action = "List" }) });
 
         }
 

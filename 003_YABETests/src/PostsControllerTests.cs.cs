@@ -68,6 +68,7 @@ namespace YABETests
             // that some result comes back.
             SetupResult.For(postDL.GetPosts(1))
                 .Return(new List<Post>());
+            mockRepo.Replay(postDL);
 
             PostsController controller = new PostsController(postDL);
 
@@ -87,6 +88,7 @@ namespace YABETests
             IPostDL postDL = (IPostDL)mockRepo.Stub<IPostDL>();
             SetupResult.For(postDL.GetPosts(1, 1))
                 .Return(new List<Post>());
+            mockRepo.Replay(postDL);
 
             PostsController controller = new PostsController(postDL);
 
@@ -106,6 +108,7 @@ namespace YABETests
             IPostDL postDL = (IPostDL)mockRepo.Stub<IPostDL>();
             SetupResult.For(postDL.GetPosts(1, 1, 1))
                 .Return(new List<Post>());
+            mockRepo.Replay(postDL);
 
             PostsController controller = new PostsController(postDL);
 
@@ -126,6 +129,7 @@ namespace YABETests
             // Matched on all four arguments, the same ones Single receives below.
             SetupResult.For(postDL.GetPost(1, 1, 1, "test"))
                 .Return(new Post());
+            mockRepo.Replay(postDL);
 
             PostsController controller = new PostsController(postDL);
 
@@ -145,6 +149,7 @@ namespace YABETests
             IPostDL postDL = (IPostDL)mockRepo.Stub<IPostDL>();
             SetupResult.For(postDL.GetPostsByTag("test"))
                 .Return(new List<Post>());
+            mockRepo.Replay(postDL);
 
             PostsController controller = new PostsController(postDL);
 

@@ -62,13 +62,14 @@ namespace YABE.Models
                 {
                     post.Comments.Add(comment);
                     // ContinueOnConflict tries every pending change and reports all conflicts
-                    // together. They are then resolved in memory, keeping this call's values, and
-                    // the exception is not passed on to the caller.
+                    // together. They are then resolved keeping this call's values, which are
+                    // submitted again.
                     datacontext.SubmitChanges(ConflictMode.ContinueOnConflict);
                 }
                 catch (ChangeConflictException)
                 {
                     datacontext.ChangeConflicts.ResolveAll(RefreshMode.KeepCurrentValues);
+                    datacontext.SubmitChanges();
                 }
             }
         }
@@ -105,6 +106,7 @@ namespace YABE.Models
                 catch (ChangeConflictException)
                 {
                     datacontext.ChangeConflicts.ResolveAll(RefreshMode.KeepCurrentValues);
+                    datacontext.SubmitChanges();
                 }
             }
         }
@@ -139,6 +141,7 @@ namespace YABE.Models
                 catch (ChangeConflictException)
                 {
                     datacontext.ChangeConflicts.ResolveAll(RefreshMode.KeepCurrentValues);
+                    datacontext.SubmitChanges();
                 }
             }
         }

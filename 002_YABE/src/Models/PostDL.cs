@@ -237,8 +237,8 @@ namespace YABE.Models
                     dc.LoadOptions = dlo;
 
                     // Tag names are compared trimmed and case-insensitively on the search side
-                    // only. Single throws if a post carries two tags whose names match this way.
-                    var q = dc.Posts.Where(s => s.PostTags.Single(pt => pt.Tag.TagName.ToLower() == tag.Trim().ToLower()) != null);
+                    // only.
+                    var q = dc.Posts.Where(s => s.PostTags.Any(pt => pt.Tag.TagName.ToLower() == tag.Trim().ToLower()));
 
                     items = q.ToList();
                 }
@@ -300,9 +300,10 @@ namespace YABE.Models
                 }
                 catch (ChangeConflictException)
                 {
-                    // Conflicts are resolved keeping this context's values, but nothing is
-                    // submitted again after resolving, and the method returns normally.
+                    // Conflicts are resolved keeping this context's values, which are then
+                    // submitted again.
                     context.ChangeConflicts.ResolveAll(RefreshMode.KeepCurrentValues);
+                    context.SubmitChanges();
                 }
 
                 return;
@@ -348,6 +349,7 @@ namespace YABE.Models
                 catch (ChangeConflictException)
                 {
                     context.ChangeConflicts.ResolveAll(RefreshMode.KeepCurrentValues);
+                    context.SubmitChanges();
                 }
 
                 return;
@@ -396,6 +398,7 @@ namespace YABE.Models
                 catch (ChangeConflictException)
                 {
                     context.ChangeConflicts.ResolveAll(RefreshMode.KeepCurrentValues);
+                    context.SubmitChanges();
                 }
 
                 return;
@@ -421,6 +424,7 @@ namespace YABE.Models
                 catch (ChangeConflictException)
                 {
                     context.ChangeConflicts.ResolveAll(RefreshMode.KeepCurrentValues);
+                    context.SubmitChanges();
                 }
 
                 return;
@@ -451,6 +455,7 @@ namespace YABE.Models
                 catch (ChangeConflictException)
                 {
                     context.ChangeConflicts.ResolveAll(RefreshMode.KeepCurrentValues);
+                    context.SubmitChanges();
                 }
             }
         }

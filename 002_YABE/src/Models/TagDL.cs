@@ -37,6 +37,7 @@ namespace YABE.Models
                 catch (ChangeConflictException)
                 {
                     datacontext.ChangeConflicts.ResolveAll(RefreshMode.KeepCurrentValues);
+                    datacontext.SubmitChanges();
                 }
             }
             return tagList;

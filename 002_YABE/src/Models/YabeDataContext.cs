@@ -62,10 +62,10 @@ namespace YABE.Models {
         #region MVCRoutes
 
         /// <summary>
-        /// Returns only rows whose routeIsActive is set, with the lowest routeOrder first.
+        /// Returns the rows whose routeIsActive equals isActive, with the lowest routeOrder first.
         /// </summary>
         public List<MVCRoute> GetMVCRouter(bool isActive) {
-            return MVCRoutes.Where(b => b.routeIsActive == true)
+            return MVCRoutes.Where(b => b.routeIsActive == isActive)
                             .OrderBy(b=>b.routeOrder)
                             .ToList();
         }

@@ -25,7 +25,10 @@ namespace YABE.Models
                 {
                     lock (_singletonLock)
                     {
-                        _singleton = new YabeDataManager();
+                        if (_singleton == null)
+                        {
+                            _singleton = new YabeDataManager();
+                        }
                     }
                 }
 
