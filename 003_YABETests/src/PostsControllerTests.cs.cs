@@ -28,12 +28,12 @@ namespace YABETests
             /* Arrange */
             mockRepo = new MockRepository();
 
-            IPostDL postDL = (IPostDL)mockRepo.Stub<IPostDL>();
+            IPostDL postDL = mockRepo.Stub<IPostDL>();
 
-            Post postOne = (Post)mockRepo.Stub<Post>();
+            Post postOne = mockRepo.Stub<Post>();
             postOne.PostID = 1;
 
-            Post postTwo = (Post)mockRepo.Stub<Post>();
+            Post postTwo = mockRepo.Stub<Post>();
             postTwo.PostID = 2;
 
             List<Post> posts = new List<Post>() { postOne, postTwo };
@@ -63,7 +63,7 @@ namespace YABETests
             /* Arrange */
             mockRepo = new MockRepository();
 
-            IPostDL postDL = (IPostDL)mockRepo.Stub<IPostDL>();
+            IPostDL postDL = mockRepo.Stub<IPostDL>();
             // The argument here must match the one passed to ListYear below; the test only asserts
             // that some result comes back.
             SetupResult.For(postDL.GetPosts(1))
@@ -85,7 +85,7 @@ namespace YABETests
             /* Arrange */
             mockRepo = new MockRepository();
 
-            IPostDL postDL = (IPostDL)mockRepo.Stub<IPostDL>();
+            IPostDL postDL = mockRepo.Stub<IPostDL>();
             SetupResult.For(postDL.GetPosts(1, 1))
                 .Return(new List<Post>());
             mockRepo.Replay(postDL);
@@ -105,7 +105,7 @@ namespace YABETests
             /* Arrange */
             mockRepo = new MockRepository();
 
-            IPostDL postDL = (IPostDL)mockRepo.Stub<IPostDL>();
+            IPostDL postDL = mockRepo.Stub<IPostDL>();
             SetupResult.For(postDL.GetPosts(1, 1, 1))
                 .Return(new List<Post>());
             mockRepo.Replay(postDL);
@@ -125,7 +125,7 @@ namespace YABETests
             /* Arrange */
             mockRepo = new MockRepository();
 
-            IPostDL postDL = (IPostDL)mockRepo.Stub<IPostDL>();
+            IPostDL postDL = mockRepo.Stub<IPostDL>();
             // Matched on all four arguments, the same ones Single receives below.
             SetupResult.For(postDL.GetPost(1, 1, 1, "test"))
                 .Return(new Post());
@@ -146,7 +146,7 @@ namespace YABETests
             /* Arrange */
             mockRepo = new MockRepository();
 
-            IPostDL postDL = (IPostDL)mockRepo.Stub<IPostDL>();
+            IPostDL postDL = mockRepo.Stub<IPostDL>();
             SetupResult.For(postDL.GetPostsByTag("test"))
                 .Return(new List<Post>());
             mockRepo.Replay(postDL);
@@ -166,11 +166,11 @@ namespace YABETests
             /* Arrange */
             mockRepo = new MockRepository();
 
-            IPostDL postDL = (IPostDL)mockRepo.Stub<IPostDL>();
-            Post postOne = (Post)mockRepo.Stub<Post>();
+            IPostDL postDL = mockRepo.Stub<IPostDL>();
+            Post postOne = mockRepo.Stub<Post>();
             postOne.PostID = 1;
 
-            Post postTwo = (Post)mockRepo.Stub<Post>();
+            Post postTwo = mockRepo.Stub<Post>();
             postTwo.PostID = 2;
 
             List<Post> posts = new List<Post>() { postOne, postTwo };
@@ -286,13 +286,13 @@ namespace YABETests
             mockRepo = new MockRepository();
 
             /* Arrange */
-            IPostDL postDL = (IPostDL)mockRepo.Stub<IPostDL>();
+            IPostDL postDL = mockRepo.Stub<IPostDL>();
             // A stub remembers property values assigned to it, which is what lets PostID be set
             // here.
-            Post postOne = (Post)mockRepo.Stub<Post>();
+            Post postOne = mockRepo.Stub<Post>();
             postOne.PostID = 1;
 
-            Post postTwo = (Post)mockRepo.Stub<Post>();
+            Post postTwo = mockRepo.Stub<Post>();
             postTwo.PostID = 2;
 
             List<Post> posts = new List<Post>() { postOne, postTwo };

@@ -40,7 +40,7 @@ namespace YABETests
             // and httpContext.Request need explicit results. The factory must run inside a Record
             // scope so these SetupResult calls are recorded.
             var httpContext = mockery.Stub< HttpContextBase>();
-            var request = mockery.Stub< HttpRequestBase>();;
+            var request = mockery.Stub< HttpRequestBase>();
             
             // Routing matches on AppRelativeCurrentExecutionFilePath, which must begin with "~".
             // Callers therefore pass a path starting with "/", so "/Json/Get/5" becomes

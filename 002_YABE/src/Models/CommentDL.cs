@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq;
 using System.Data;
 using System.Data.Linq;
 using System.Data.Linq.SqlClient;
@@ -21,7 +20,7 @@ namespace YABE.Models
             {
                 // ToList runs the query while the data context is still open; a deferred query
                 // returned from here would run after the context is disposed.
-                List<Comment> comments = datacontext.Comments.Where(c => c.PostID == PostID).ToList(); ;
+                List<Comment> comments = datacontext.Comments.Where(c => c.PostID == PostID).ToList();
                 return comments;
             }
         }

@@ -253,23 +253,23 @@ namespace YABE.Models
             using (YabeDataContext context = YabeDataManager.Instance.DataContext)
             {
                 Post post;
-                foreach (Post postItem1 in posts)
+                foreach (Post postItem in posts)
                 {
                     // Posts whose PostID is not found are inserted as new, so an unsaved post with
                     // a default id is added rather than updated.
-                    post = context.Posts.SingleOrDefault(c => c.PostID == postItem1.PostID);
+                    post = context.Posts.SingleOrDefault(c => c.PostID == postItem.PostID);
                     if (post == null)
                     {
                         // New posts keep the given Created and Modified but are always public, on
                         // the front page and open to comments, whatever the input says.
                         post = new Post
                         {
-                            Author = postItem1.Author,
-                            Title = postItem1.Title,
-                            Description = postItem1.Description,
-                            Body = postItem1.Body,
-                            Created = postItem1.Created,
-                            Modified = postItem1.Modified,
+                            Author = postItem.Author,
+                            Title = postItem.Title,
+                            Description = postItem.Description,
+                            Body = postItem.Body,
+                            Created = postItem.Created,
+                            Modified = postItem.Modified,
                             IsPublic = true,
                             ShowOnFrontPage = true,
                             AllowComments = true
@@ -279,10 +279,10 @@ namespace YABE.Models
                     }
                     else
                     {
-                        post.Author = postItem1.Author;
-                        post.Title = postItem1.Title;
-                        post.Description = postItem1.Description;
-                        post.Body = postItem1.Body;
+                        post.Author = postItem.Author;
+                        post.Title = postItem.Title;
+                        post.Description = postItem.Description;
+                        post.Body = postItem.Body;
                         // Existing posts get Modified set to now and keep their Created; the
                         // visibility flags are forced on here as well.
                         post.Modified = DateTime.Now;

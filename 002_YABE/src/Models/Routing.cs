@@ -67,7 +67,7 @@ namespace YABE.Models
             // Routes are added in list order, so routeOrder decides matching precedence.
             foreach(MVCRoute objRoute in configuredRoutes)
             {
-                RouteValueDictionary contraints = new RouteValueDictionary();
+                RouteValueDictionary constraints = new RouteValueDictionary();
                 RouteValueDictionary routerValue = new RouteValueDictionary();
 
                 foreach (MVCRouteParam objParam in objRoute.MVCRouteParams)
@@ -79,11 +79,11 @@ namespace YABE.Models
                     // constraint leaves that key unrestricted.
                     if (!String.IsNullOrEmpty(objParam.paramConstraint))
                     {
-                        contraints.Add(objParam.paramKey, objParam.paramConstraint);
+                        constraints.Add(objParam.paramKey, objParam.paramConstraint);
                     }
                 }
                 // Every configured route is handled by the MVC route handler.
-                RouteTable.Routes.Add(new Route(objRoute.routePattern, new MvcRouteHandler()) { Defaults = routerValue, Constraints = contraints });
+                RouteTable.Routes.Add(new Route(objRoute.routePattern, new MvcRouteHandler()) { Defaults = routerValue, Constraints = constraints });
             }
         }
 

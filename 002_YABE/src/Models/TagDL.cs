@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq;
 using System.Data.Linq;
 using System.Data.SqlTypes;
 
@@ -68,18 +67,16 @@ namespace YABE.Models
             double sum = 0.0;
             double sigma = 0.0;
 
-            foreach (vwTagCount t in tagCounts)
+            foreach (vwTagCount tagCount in tagCounts)
             {
-                vwTagCount tagCount = t;
                 // A null count is taken as zero. After the division below, sum holds the mean.
                 sum += tagCount.TagCount??0;
             }
             sum /= tagCounts.Count;
 
             //calculate standard deviation            
-            foreach (vwTagCount t in tagCounts)
+            foreach (vwTagCount tagCount in tagCounts)
             {
-                vwTagCount tagCount = t;
                 sigma += Math.Pow(((tagCount.TagCount ?? 0.0) - sum), 2);
             }
             // Population deviation (divided by n). For counts 2, 4 and 6: mean 4, sigma =
@@ -88,26 +85,26 @@ namespace YABE.Models
             // Equal counts give sigma 0; any sigma then puts every distance (0) in the middle band.
             if (sigma == 0) sigma = 1;
 
-            foreach (vwTagCount tag in tagCounts)
+            foreach (vwTagCount tagCount in tagCounts)
             {
-                vwTagCount tagCount = tag;
                 // The distance from the mean is compared with multiples of sigma. For count 6
-                // above: temp = 2. This is at least σ (1.63) and below 2σ (3.27), so the size is 160.
-                double temp = (tagCount.TagCount ?? 0.0) - sum;
+                // above: distance = 2. This is at least σ (1.63) and below 2σ (3.27), so the size is
+                // 160.
+                double distance = (tagCount.TagCount ?? 0.0) - sum;
                 /*-- find stdev intervals--*/
-                if (temp <= -2 * sigma)
+                if (distance <= -2 * sigma)
                     tagCount.TagSize = 60;
-                else if (-2 * sigma < temp && temp <= -1*sigma)
+                else if (-2 * sigma < distance && distance <= -1*sigma)
                     tagCount.TagSize = 80;
-                else if (-1*sigma < temp && temp <= -0.5*sigma)
+                else if (-1*sigma < distance && distance <= -0.5*sigma)
                     tagCount.TagSize = 100;
-                else if (-0.5*sigma < temp && temp < 0.5*sigma)
+                else if (-0.5*sigma < distance && distance < 0.5*sigma)
                     tagCount.TagSize = 120;
-                else if (0.5*sigma <= temp && temp < 1*sigma)
+                else if (0.5*sigma <= distance && distance < 1*sigma)
                     tagCount.TagSize = 140;
-                else if (1*sigma <= temp && temp < 2*sigma)
+                else if (1*sigma <= distance && distance < 2*sigma)
                     tagCount.TagSize = 160;
-                else if (temp >= 2*sigma)
+                else if (distance >= 2*sigma)
                     tagCount.TagSize = 180;
             }
 

@@ -71,7 +71,7 @@ namespace YABETests.Controllers
         {
             /* Arrange */
             MockRepository mockRepo = new MockRepository();
-            IPostDL postDL = (IPostDL)mockRepo.Stub<IPostDL>();
+            IPostDL postDL = mockRepo.Stub<IPostDL>();
 
             using (mockRepo.Record())
             {

@@ -13,7 +13,7 @@ namespace YABE.Views.Shared
         /// </summary>
         protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
         protected global::System.Web.UI.WebControls.ContentPlaceHolder HeadContentPlaceHolder;
-        protected global::System.Web.UI.WebControls.LoginView asd;
+        protected global::System.Web.UI.WebControls.LoginView headerLoginView;
         protected global::System.Web.UI.WebControls.LoginView leftColumn;
         protected global::System.Web.UI.WebControls.ContentPlaceHolder MainContentPlaceHolder;
     }
