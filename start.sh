@@ -8,9 +8,9 @@ if ! dpkg -s $packages > /dev/null 2>&1; then
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $packages > /dev/null
 fi
-dotnet build 002_YABE/YABE.csproj
-[ -f 002_YABE/src/App_Data/Yabe.sdf ] || sqlite3 002_YABE/src/App_Data/Yabe.sdf < 002_YABE/src/App_Data/Yabe.sql
-fastcgi-mono-server4 /applications=/:"$PWD/002_YABE/src" /socket=tcp:127.0.0.1:9000 &
+dotnet build YABE/YABE.csproj
+[ -f YABE/src/App_Data/Yabe.sdf ] || sqlite3 YABE/src/App_Data/Yabe.sdf < YABE/src/App_Data/Yabe.sql
+fastcgi-mono-server4 /applications=/:"$PWD/YABE/src" /socket=tcp:127.0.0.1:9000 &
 trap 'kill $(jobs -p) 2> /dev/null' EXIT
 nginx -p "$PWD/" -c nginx.conf &
 echo "Serving http://127.0.0.1:8080 ; Ctrl+C stops it."
